@@ -1,0 +1,13 @@
+using UnityEngine;
+using System;
+
+public class ActionUpdate : MonoBehaviour {
+  /// <summary>
+  /// Called every frame; defaults to doing nothing so an unset action is harmless.
+  /// </summary>
+  public Action run = () => {};
+  static Action ez;
+  void Update() {
+    run();
+  }
+}

@@ -1,0 +1,38 @@
+using System;
+using UnityEngine;
+
+public class IOSLocalNotif : MonoBehaviour
+{
+	void OnApplicationPause (bool pauseStatus){
+		createNotifs();
+	}
+	// Use this for initialization
+	void Awake ()
+	{
+        createNotifs();
+	}
+
+	public void createNotifs(){
+		string nm = BaseTextManager.GetText("app_name");
+		string[] TImessage =
+		{
+			BaseTextManager.GetText("res_notif_1").Replace("%1s", nm),
+			BaseTextManager.GetText("res_notif_2").Replace("%1s", nm),
+			BaseTextManager.GetText("res_notif_3").Replace("%1s", nm),
+            BaseTextManager.GetText("res_notif_4").Replace("%1s", nm),
+        };
+
+		AndroidPlugin.Alerts.clear();
+		// Days after now at which reminders fire; the four messages repeat in turn.
+		int[] days_array = { 1, 3, 7, 14, 21, 28, 35 };
+		
+		for (int i = 0; i < days_array.Length; i++)
+		{
+			int val = days_array[i];
+			string msg = TImessage[i % TImessage.Length];
+			// Each day step is 82,800,000 ms, which is 23 hours, so day 7 fires 161 hours from
+			// now.
+			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + val * 82800000L, nm, msg, "Notif/" + val + "j");
+		}
+	}
+}
