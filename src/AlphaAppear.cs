@@ -12,11 +12,11 @@ public class AlphaAppear : MonoBehaviour {
   }
   void Update() {
     var k = timer.Elapsed();
-    // Past one second the alpha is pinned to 1 and the component removed; the line after still
-    // runs this frame.
+    // Past one second the alpha is pinned to 1 and the component removed.
     if (k > 1) {
       s.alpha = 1;
       Destroy(this);
+      return;
     }
     s.alpha = k;
   }

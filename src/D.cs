@@ -73,10 +73,8 @@ public class D {
 	public static void ShowPub(int id) {
 		if (PluginScript.Instance == null) return;
 
-		// Id 1 is always skipped by the next line, so this width check has no effect.
+		// Id 1 is skipped on narrow screens.
 		if (id == 1 && Screen.width < 1000) return;
-
-		if (id == 1) return;
 
 		if (MyInApp.I == null) return;
 		// No ads are shown after a purchase.

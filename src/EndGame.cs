@@ -71,7 +71,7 @@ public class EndGame : MonoBehaviour {
 		HUD hud = SuckLess.Get<HUD>(a.hud);
 		bool is_timeover2 = hud.clock.timeover;
 		// display stars in function of which drag/drop has been done
-		foreach (EndGameStar s in stars) NGUITools.SetActive(s.gameObject, !is_timeover2);
+		foreach (EndGameStar star in stars) NGUITools.SetActive(star.gameObject, !is_timeover2);
 
 		int completed_stars = 0;
 		for(int i = 0; i < 3; i++) {
@@ -134,8 +134,8 @@ public class EndGame : MonoBehaviour {
 		Stats s = Stats.Get();
 		words_in_a_row.text = ""+s.current_completed_words;
 		stars_in_a_row.text = ""+s.current_completed_stars;
-		words_record.text = ""+s.accumulated_words;
-		stars_record.text = ""+s.accumulated_stars;
+		words_record.text = ""+s.accumulated_words.v;
+		stars_record.text = ""+s.accumulated_stars.v;
 
 		int inc = completed_stars;
 		// Coins are stars times (difficulty + 1). For example, 3 stars at difficulty 1 gives 6.

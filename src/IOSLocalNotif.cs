@@ -30,9 +30,8 @@ public class IOSLocalNotif : MonoBehaviour
 		{
 			int val = days_array[i];
 			string msg = TImessage[i % TImessage.Length];
-			// Each day step is 82,800,000 ms, which is 23 hours, so day 7 fires 161 hours from
-			// now.
-			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + val * 82800000L, nm, msg, "Notif/" + val + "j");
+			// Each day step is 86,400,000 ms, so day 7 fires 168 hours from now.
+			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + val * 86400000L, nm, msg, "Notif/" + val + "j");
 		}
 	}
 }

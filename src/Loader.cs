@@ -91,7 +91,7 @@ public class Loader : MonoBehaviour
     static bool CanUse(string[] w)
     {
         if (w == null) return false;
-        if (latest_words.Contains(w)) return false;
+        if (latest_words.Any(x => x != null && x.SequenceEqual(w))) return false;
         latest_words[index_latest_words] = w;
         index_latest_words = ((index_latest_words + 1) % latest_words.Length);
         return true;

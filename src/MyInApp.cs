@@ -35,6 +35,8 @@ public class MyInApp : MonoBehaviour
         var prefix = "inapp_";
         payed_once = new Persistant_bool(prefix + "payed_once", false);
         coins_bought = new Persistant_int(prefix + "coins_bought", 0);
+        PluginScript.Instance.InAppPrice += OnInAppPrice;
+        PluginScript.Instance.InApp += OnInApp;
     }
 
     public int iOS_CoinsValue(string id)
@@ -98,6 +100,7 @@ public class MyInApp : MonoBehaviour
 
     public void OnInAppPrice(string id, string price)
     {
+        CheckInAppPrice();
     }
 
     public void CheckInAppPrice()

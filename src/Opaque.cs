@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Opaque : MonoBehaviour
 {
-    void OnStart()
+    void Start()
     {
         var bg = gameObject.RecChild("BG Popup");
 
