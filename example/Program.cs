@@ -50,7 +50,7 @@ public static class Program
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         } catch (Exception e) {
-            Console.WriteLine("error: " + e.Message);
+            Console.WriteLine("error: " + e.Message + (Environment.GetEnvironmentVariable("WG_TRACE") != null ? e.ToString() : ""));
         }
         return true;
     }
@@ -92,7 +92,8 @@ public static class Program
         g.SendMessage("OnPress", true);
         g.SendMessage("OnPress", false);
         g.SendMessage("OnClick");
-        Engine.Frame();
+        // Buttons that the click made start in the frame after the next one.
+        Engine.Run(2 * Engine.step);
     }
 
     static Init Round()
@@ -152,13 +153,15 @@ public static class Program
         GameObject stage = a.ingame.activeInHierarchy ? a.ingame : a.scenes.First(s => s.name == "Home");
         Console.WriteLine("screen: " + a.current.name + (a.current != stage ? " (over " + stage.name + ")" : ""));
         if (a.current != stage) List(a.current, "");
-        List(stage == a.ingame ? a.hud : stage, "");
+        List(stage, "");
+        if (stage == a.ingame) List(a.hud, "");
         if (stage != a.ingame || Round().gs == null) return;
         Init init = Round();
         DropZone zone = init.dropZone.GetComponent<DropZone>();
         var slots = zone.letters.Select((g, i) => "[" + (i + 1) + "]" + (g == null ? "_" : g.GetComponent<Letter>().letter + ":" + g.GetComponent<Letter>().spriteName));
         Console.WriteLine("slots: " + string.Join(" ", slots));
-        Console.WriteLine("tiles: " + string.Join(" ", init.gs.Where(l => l.index < 0 && l.transform.localScale.x > 0.1f).Select(l => l.letter)));
+        var loose = init.gs.Where(l => l.index < 0 && l.transform.localScale.x > 0.1f);
+        Console.WriteLine("tiles: " + string.Join(" ", loose.Select(l => l.letter + (l.gameObject.Get("Halo").activeSelf ? "(halo)" : ""))));
     }
 
     static readonly string[] Hidden = { "Label Shadow", "BG Popup", "Popup Background", "BG Label", "Slot" };
@@ -170,10 +173,15 @@ public static class Program
     {
         if (!g.activeInHierarchy || g.GetComponent<Letter>() != null || Hidden.Contains(g.name)) return;
         UILabel label = g.GetComponent<UILabel>();
-        if (label != null) Console.WriteLine("  " + path + ": " + label.text);
+        if (label != null) Console.WriteLine("  " + path + ": " + label.text + (label.color.r < 1 || label.color.b < 1 ? " " + Hex(label.color) : ""));
         UISprite sprite = g.GetComponent<UISprite>();
         if (sprite != null) Console.WriteLine("  " + path + " [" + sprite.spriteName + "]" + (sprite.alpha < 1 ? " alpha " + sprite.alpha.ToString("0.00", CultureInfo.InvariantCulture) : ""));
         foreach (Transform t in g.transform) List(t.gameObject, path.Length == 0 ? t.name : path + "/" + t.name);
+    }
+
+    static string Hex(Color c)
+    {
+        return "#" + ((int)(c.r * 255)).ToString("X2") + ((int)(c.g * 255)).ToString("X2") + ((int)(c.b * 255)).ToString("X2");
     }
 
     static bool Done(TestStatus t)
@@ -184,7 +192,7 @@ public static class Program
     static void Print(TestStatus t, string indent)
     {
         foreach (var c in t.children) {
-            Console.WriteLine(indent + c.Name + ": " + c.Status);
+            Console.WriteLine(indent + c.Name + ": " + c.Status + (c.ErrorMessage != null ? " (" + c.ErrorMessage + ")" : ""));
             Print(c, indent + "  ");
         }
     }

@@ -98,5 +98,6 @@ public class Bonus : MonoBehaviour {
 		// Merging keeps the larger of the local and cloud counts, so a load never lowers the
 		// count.
 		quantity.v = Math.Max(quantity.v, s.ReadInt32());
+		UpdateSprites();
 	}
 }

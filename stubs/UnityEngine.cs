@@ -26,7 +26,8 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        // One frame: time, pending Awakes, pending Starts, Updates, coroutines, then the Destroy queue.
+        // One frame: time, pending Awakes, pending Starts, Updates, coroutines (the latest started
+        // first, so a parent waiting on a nested one goes on in the frame it ends), Destroy queue.
         public static void Frame()
         {
             now += step;
@@ -36,8 +37,9 @@ namespace UnityEngine
                 if (!c.started && Runs(c)) { c.started = true; Call(c, "Start"); }
             foreach (var c in Live())
                 if (c.started && Runs(c)) Call(c, "Update");
-            foreach (var co in routines.ToArray())
-                if (!co.done && co.last != frames) Resume(co);
+            var started = routines.ToArray();
+            for (int i = started.Length - 1; i >= 0; i--)
+                if (!started[i].done && started[i].last != frames) Resume(started[i]);
             routines.RemoveAll(co => co.done);
             while (doomed.Count > 0)
             {
@@ -525,15 +527,7 @@ namespace UnityEngine
         internal bool done;
 
         // The iterator method's name, from its compiler-made class name "<Name>d__N".
-        internal string Name
-        {
-            get
-            {
-                var n = routine.GetType().Name;
-                int a = n.IndexOf('<'), b = n.IndexOf('>');
-                return a >= 0 && b > a ? n.Substring(a + 1, b - a - 1) : n;
-            }
-        }
+        internal string Name { get { var n = routine.GetType().Name; return n.StartsWith("<") ? n.Substring(1, n.IndexOf('>') - 1) : n; } }
     }
 
     public sealed class WaitForSeconds
@@ -676,10 +670,7 @@ namespace UnityEngine
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
         // The conjugate: the inverse of a unit quaternion.
-        public static Quaternion Inverse(Quaternion rotation)
-        {
-            return new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w);
-        }
+        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         // Rotates the point: v + w t + u x t, with u the vector part and t = 2 u x v.
         public static Vector3 operator *(Quaternion rotation, Vector3 point)
@@ -689,45 +680,24 @@ namespace UnityEngine
             return point + rotation.w * t + Cross(u, t);
         }
 
-        static Vector3 Cross(Vector3 a, Vector3 b)
-        {
-            return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-        }
+        static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
     }
 
     public struct Color
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b) : this(r, g, b, 1f)
-        {
-        }
-
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
+        public Color(float r, float g, float b) : this(r, g, b, 1f) { }
+        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
     }
 
     public struct Rect
     {
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
-        }
+        public float x, y, width, height;
 
-        public float x { get; set; }
-        public float y { get; set; }
-        public float width { get; set; }
-        public float height { get; set; }
+        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
     public static class Mathf
