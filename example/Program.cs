@@ -13,6 +13,8 @@ public static class Program
     public static int Main(string[] args)
     {
         Console.OutputEncoding = Encoding.UTF8;
+        // Numbers print the same whatever LANG says, as in the engine.
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scene.Build();
         Engine.Run(0.2f);
         string line;

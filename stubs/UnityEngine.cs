@@ -37,9 +37,9 @@ namespace UnityEngine
                 if (!c.started && Runs(c)) { c.started = true; Call(c, "Start"); }
             foreach (var c in Live())
                 if (c.started && Runs(c)) Call(c, "Update");
-            var started = routines.ToArray();
-            for (int i = started.Length - 1; i >= 0; i--)
-                if (!started[i].done && started[i].last != frames) Resume(started[i]);
+            var running = routines.ToArray();
+            for (int i = running.Length - 1; i >= 0; i--)
+                if (!running[i].done && running[i].last != frames) Resume(running[i]);
             routines.RemoveAll(co => co.done);
             while (doomed.Count > 0)
             {
