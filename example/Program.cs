@@ -52,7 +52,7 @@ public static class Program
                 default: Console.WriteLine("unknown command: " + w[0]); break;
             }
         } catch (Exception e) {
-            Console.WriteLine("error: " + e.Message + (Environment.GetEnvironmentVariable("WG_TRACE") != null ? e.ToString() : ""));
+            Console.WriteLine("error: " + e.Message);
         }
         return true;
     }
@@ -177,7 +177,7 @@ public static class Program
         UILabel label = g.GetComponent<UILabel>();
         if (label != null) Console.WriteLine("  " + path + ": " + label.text + (label.color.r < 1 || label.color.b < 1 ? " " + Hex(label.color) : ""));
         UISprite sprite = g.GetComponent<UISprite>();
-        if (sprite != null) Console.WriteLine("  " + path + " [" + sprite.spriteName + "]" + (sprite.alpha < 1 ? " alpha " + sprite.alpha.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+        if (sprite != null) Console.WriteLine("  " + path + " [" + sprite.spriteName + "]" + (sprite.alpha != 1 ? " alpha " + sprite.alpha.ToString("0.00", CultureInfo.InvariantCulture) : ""));
         foreach (Transform t in g.transform) List(t.gameObject, path.Length == 0 ? t.name : path + "/" + t.name);
     }
 
@@ -220,6 +220,7 @@ public static class Program
         }
         // The check leaves the last language tested in force; the game's own is put back.
         BaseTextManager.Instance.SetLanguage(Pref.I.lang.v);
+        Engine.Frame();
     }
 
     static void MakeDict(string lang)

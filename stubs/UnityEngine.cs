@@ -164,7 +164,7 @@ namespace UnityEngine
 
         static void Report(object who, string method, Exception e)
         {
-            Console.Error.WriteLine("[engine] " + who.GetType().Name + "." + method + ": " + e.Message + (Environment.GetEnvironmentVariable("WG_TRACE") != null ? e.ToString() : ""));
+            Console.Error.WriteLine("[engine] " + who.GetType().Name + "." + method + ": " + e.Message);
         }
 
         // SendMessage: every component of the object that has the method (inactive objects too).
