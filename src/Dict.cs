@@ -64,11 +64,10 @@ public class Dict
         return r;
     }
 
-    // Format: "DICT", then each node depth-first: part, is-a-word flag, number of children.
+    // Format: each node depth-first: part, is-a-word flag, number of children.
     public void Export(Stream s)
     {
         var w = new BinaryWriter(s, Encoding.UTF8, true);
-        w.Write("DICT");
         Write(w, root);
         w.Flush();
     }
@@ -84,7 +83,6 @@ public class Dict
     public static Dict Load(Stream s)
     {
         var r = new BinaryReader(s, Encoding.UTF8, true);
-        if (r.ReadString() != "DICT") throw new InvalidDataException("not a Dict");
         var d = new Dict();
         d.Read(r, d.root);
         return d;

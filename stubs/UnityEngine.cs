@@ -63,9 +63,6 @@ namespace UnityEngine
                 if (Alive(g) && g.activeInHierarchy) Send(g, message, arg, true, false);
         }
 
-        // The first active live scene object with that name, depth-first over the roots.
-        public static GameObject Find(string name) { return FindIn(Roots().ConvertAll(g => g.transform), name); }
-
         // Live scene root objects in creation order.
         public static List<GameObject> Roots()
         {
@@ -73,18 +70,6 @@ namespace UnityEngine
             foreach (var g in scene)
                 if (g.transform.parent is null) list.Add(g);
             return list;
-        }
-
-        static GameObject FindIn(List<Transform> list, string name)
-        {
-            foreach (var t in list)
-            {
-                if (!t.gameObject.activeSelf) continue;
-                if (t.name == name) return t.gameObject;
-                var found = FindIn(t.children, name);
-                if (!(found is null)) return found;
-            }
-            return null;
         }
 
         static List<Component> Live()
@@ -792,11 +777,6 @@ namespace UnityEngine
         public static int NameToLayer(string layerName)
         {
             return string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < names.Length ? names[layer] : "";
         }
     }
 
