@@ -46,8 +46,8 @@ public sealed class Game : IDisposable
     /// </summary>
     public string Do(string command)
     {
-        process.StandardInput.WriteLine(command);
-        process.StandardInput.WriteLine("?");
+        // One write: after "quit" the game may be gone before a second one.
+        process.StandardInput.Write(command + "\n?\n");
         var output = new StringBuilder();
         while (true) {
             var read = process.StandardOutput.ReadLineAsync();
