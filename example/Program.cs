@@ -175,10 +175,17 @@ public static class Program
     {
         if (!g.activeInHierarchy || g.GetComponent<Letter>() != null || Hidden.Contains(g.name)) return;
         UILabel label = g.GetComponent<UILabel>();
-        if (label != null) Console.WriteLine("  " + path + ": " + label.text + (label.color.r < 1 || label.color.b < 1 ? " " + Hex(label.color) : ""));
+        if (label != null) Console.WriteLine("  " + path + ": " + label.text + (label.color.r < 1 || label.color.b < 1 ? " " + Hex(label.color) : "") + Alpha(label));
         UISprite sprite = g.GetComponent<UISprite>();
-        if (sprite != null) Console.WriteLine("  " + path + " [" + sprite.spriteName + "]" + (sprite.alpha != 1 ? " alpha " + sprite.alpha.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+        if (sprite != null) Console.WriteLine("  " + path + " [" + sprite.spriteName + "]" + Alpha(sprite));
+        UITexture texture = g.GetComponent<UITexture>();
+        if (texture != null && texture.mainTexture != null) Console.WriteLine("  " + path + " <" + texture.mainTexture.width + "x" + texture.mainTexture.height + ">");
         foreach (Transform t in g.transform) List(t.gameObject, path.Length == 0 ? t.name : path + "/" + t.name);
+    }
+
+    static string Alpha(UIWidget w)
+    {
+        return w.alpha != 1 ? " alpha " + w.alpha.ToString("0.00", CultureInfo.InvariantCulture) : "";
     }
 
     static string Hex(Color c)

@@ -161,8 +161,8 @@ public static class Scene
         st.dalrevanLogo = partner.GetComponent<UITexture>();
         st.dalrevanLogo.mainTexture = new Texture(240, 120);
         st.logo_en = new Texture(512, 128);
-        st.logo_fr = new Texture(512, 128);
-        st.logo_nl = new Texture(512, 128);
+        st.logo_fr = new Texture(480, 128);
+        st.logo_nl = new Texture(450, 128);
         st.dalrevan_en = new Texture(240, 100);
         st.dalrevan_frfr = new Texture(240, 120);
         st.dalrevan_frca = new Texture(240, 90);

@@ -7,6 +7,11 @@ using Xunit;
 /// </summary>
 public class RoundTests
 {
+    static string Clock(string show)
+    {
+        return Game.Line(show, "Clock/Elapsing:").Split(' ')[1];
+    }
+
     [Fact]
     public void EasyRound_Solved_ShowsEndGame_AndNextGivesAnotherWord()
     {
@@ -99,17 +104,17 @@ public class RoundTests
             game.Do("click Play");
             game.Do("wait 5");
             game.Do("back");
-            string before = Game.Line(game.Do("show"), "Clock/Elapsing");
+            string before = Clock(game.Do("show"));
             string show = game.Do("wait 20") + game.Do("show");
             Assert.Contains("screen: Pause (over InGame)", show);
-            Assert.Equal(before, Game.Line(show, "Clock/Elapsing"));
+            Assert.Equal(before, Clock(show));
             game.Do("click Sound");
             Assert.Contains("Sound/Background [Btn_SoundOffBlue_Off]", game.Do("show"));
             Assert.Contains("[plugin] other games page opened", game.Do("click Other Games"));
             Assert.Contains("[plugin] ad 1 hidden", game.Do("back"));
             show = game.Do("wait 10") + game.Do("show");
             Assert.Contains("screen: InGame", show);
-            Assert.NotEqual(before, Game.Line(show, "Clock/Elapsing"));
+            Assert.NotEqual(before, Clock(show));
             show = game.Do("pause");
             Assert.Contains("[plugin] alert in 7 d 0 h: Notif/7j", show);
             Assert.Contains("screen: Pause", game.Do("resume") + game.Do("show"));
@@ -143,14 +148,15 @@ public class RoundTests
             Assert.Contains("[2]F:Char_Default", show);
             Assert.DoesNotContain("Bonus Clock: Hint", show);
 
-            string before = Game.Line(show, "Clock/Elapsing");
+            string before = Clock(show);
             game.Do("click Timer");
             show = game.Do("wait 30") + game.Do("show");
             Assert.Contains("Timer/Label: 1", show);
             Assert.Contains("Bonus Clock: Timer/Label: 1", show);
-            Assert.Equal(before, Game.Line(show, "Clock/Elapsing"));
+            Assert.Contains("alpha", Game.Line(show, "Clock/Elapsing:"));
+            Assert.Equal(before, Clock(show));
             show = game.Do("wait 15") + game.Do("show");
-            Assert.NotEqual(before, Game.Line(show, "Clock/Elapsing"));
+            Assert.NotEqual(before, Clock(show));
 
             game.Do("click Solve");
             game.Do("click Letter A");

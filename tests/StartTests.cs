@@ -6,16 +6,19 @@ using Xunit;
 public class StartTests
 {
     [Theory]
-    [InlineData("en_US.UTF-8", "Play/Label: Play", "Flag_en")]
-    [InlineData("fr_FR.UTF-8", "Play/Label: Jouer", "Flag_fr")]
-    [InlineData("de_DE.UTF-8", "Play/Label: Play", "Flag_en")]
-    public void Home_ShowsTranslatedLabelsAndSprites(string lang, string play, string flag)
+    [InlineData("en_US.UTF-8", "Play/Label: Play", "Flag_en", "Title <512x128>", "Partner <240x100>")]
+    [InlineData("fr_FR.UTF-8", "Play/Label: Jouer", "Flag_fr", "Title <480x128>", "Partner <240x120>")]
+    [InlineData("de_DE.UTF-8", "Play/Label: Play", "Flag_en", "Title <512x128>", null)]
+    public void Home_ShowsTranslatedLabelsAndSprites(string lang, string play, string flag, string title, string partner)
     {
         using (var game = new Game(lang)) {
             string show = game.Do("show");
             Assert.Contains("screen: Home", show);
             Assert.Contains(play, show);
             Assert.Contains("Language/Icon [" + flag + "]", show);
+            Assert.Contains(title, show);
+            if (partner == null) Assert.DoesNotContain("Partner", show);
+            else Assert.Contains(partner, show);
             Assert.Contains("Sound/Background [Btn_SoundOn_Off]", show);
             // The very first start asks to sign in.
             Assert.Contains("[plugin] signed in", game.Startup);
