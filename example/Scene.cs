@@ -97,7 +97,8 @@ public static class Scene
         fonts.listFontRef = new List<UIFont> { Font(fontsObj, "Main") };
         fonts.listFontReplacement = new List<FontReplace> {
             new FontReplace { lng = "fr", listFont = new List<UIFont> { Font(fontsObj, "Main fr") } },
-            new FontReplace { lng = "default", listFont = new List<UIFont> { Font(fontsObj, "Main en") } },
+            new FontReplace { lng = "en", listFont = new List<UIFont> { Font(fontsObj, "Main en") } },
+            new FontReplace { lng = "default", listFont = new List<UIFont> { Font(fontsObj, "Main default") } },
         };
 
         var roots = new List<GameObject> { plugin.gameObject, fontsObj };
