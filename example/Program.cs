@@ -128,11 +128,7 @@ public static class Program
         int slot = int.Parse(a[1]) - 1;
         if (slot < 0 || slot >= zone.targets.Length) throw new Exception("no slot " + a[1]);
         GameObject g = Tile(init, a[0], false).gameObject;
-        g.SendMessage("OnPress", true);
-        g.SendMessage("OnDrag", (Vector2)(zone.CenterOf(g, slot) - g.transform.localPosition));
-        zone.gameObject.SendMessage("OnTriggerEnter", g.GetComponent<BoxCollider>());
-        g.SendMessage("OnPress", false);
-        Engine.Frame();
+        Move(g, zone.CenterOf(g, slot), zone.gameObject, "OnTriggerEnter");
     }
 
     /// <summary>
@@ -141,10 +137,17 @@ public static class Program
     static void Out(string letter)
     {
         Init init = Round();
-        GameObject g = Tile(init, letter, true).gameObject;
+        Move(Tile(init, letter, true).gameObject, new Vector3(300, -200, 0), init.dropZone, "OnTriggerExit");
+    }
+
+    /// <summary>
+    /// Press, move the tile to a point of its parent, the zone's trigger, release.
+    /// </summary>
+    static void Move(GameObject g, Vector3 to, GameObject zone, string trigger)
+    {
         g.SendMessage("OnPress", true);
-        g.SendMessage("OnDrag", (Vector2)(new Vector3(300, -200, 0) - g.transform.localPosition));
-        init.dropZone.SendMessage("OnTriggerExit", g.GetComponent<BoxCollider>());
+        g.SendMessage("OnDrag", (Vector2)(to - g.transform.localPosition));
+        zone.SendMessage(trigger, g.GetComponent<BoxCollider>());
         g.SendMessage("OnPress", false);
         Engine.Frame();
     }
@@ -157,7 +160,7 @@ public static class Program
         if (a.current != stage) List(a.current, "");
         List(stage, "");
         if (stage == a.ingame) List(a.hud, "");
-        if (stage != a.ingame || Round().gs == null) return;
+        if (stage != a.ingame) return;
         Init init = Round();
         DropZone zone = init.dropZone.GetComponent<DropZone>();
         var slots = zone.letters.Select((g, i) => "[" + (i + 1) + "]" + (g == null ? "_" : g.GetComponent<Letter>().letter + ":" + g.GetComponent<Letter>().spriteName));
