@@ -15,25 +15,13 @@ public class Clock : MonoBehaviour
     public bool timeover;
     bool ticking;
 
-    void Start()
-    {
-        FindParts();
-    }
-
-    void FindParts()
+    public void Init()
     {
         if (stars == null) stars = gameObject.FindFirst<Stars>();
         if (elapsing == null) elapsing = gameObject.RecChild("Elapsing");
-    }
-
-    public void Init()
-    {
-        FindParts();
         timer = new Timer(true);
         solved = timeover = ticking = false;
-        // Before Stars.Start the states are still to be made, and Start makes them all false.
-        if (stars.state != null)
-            for (int i = 0; i < 3; i++) stars.SetState(i, false, true);
+        for (int i = 0; i < 3; i++) stars.SetState(i, false, true);
         initialized = true;
     }
 
@@ -48,12 +36,9 @@ public class Clock : MonoBehaviour
         if (label != null) label.text = (maximum - t).ShowTime();
 
         // The third star goes at a quarter of the time, the second at half, the first at three quarters.
-        if (stars.state != null)
-        {
-            if (t >= maximum / 4f) stars.SetState(2, true);
-            if (t >= maximum / 2f) stars.SetState(1, true);
-            if (t >= 3 * maximum / 4f) stars.SetState(0, true);
-        }
+        if (t >= maximum / 4f) stars.SetState(2, true);
+        if (t >= maximum / 2f) stars.SetState(1, true);
+        if (t >= 3 * maximum / 4f) stars.SetState(0, true);
 
         if (!ticking && t >= maximum - 5)
         {
