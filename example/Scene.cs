@@ -106,7 +106,6 @@ public static class Scene
         roots.Add(Node(null, "Cloud", typeof(MyCloud)));
         roots.Add(Node(null, "InApp", typeof(MyInApp)));
         roots.Add(Node(null, "Achievements", typeof(Achiev)));
-        roots.Add(Node(null, "Alerts", typeof(IOSLocalNotif)));
 
         var soundsObj = Node(null, "Sounds", typeof(Sounds));
         var sounds = soundsObj.GetComponent<Sounds>();
@@ -122,6 +121,8 @@ public static class Scene
         var ui = Node(null, "UI Root", typeof(UIRoot), typeof(UI_OLD));
         ui.layer = camera.layer;
         roots.Add(ui);
+        // Reminders read their texts once Language (under UI Root) has put the saved language in force.
+        roots.Add(Node(null, "Alerts", typeof(IOSLocalNotif)));
 
         var automata = Node(ui, "Automata", typeof(Automata));
         var target = BuildPrefabs();
