@@ -6,14 +6,18 @@ using Xunit;
 public class StartTests
 {
     [Theory]
-    [InlineData("en_US.UTF-8", "Play/Label: Play", "Flag_en", "Title <512x128>", "Partner <240x100>")]
-    [InlineData("fr_FR.UTF-8", "Play/Label: Jouer", "Flag_fr", "Title <480x128>", "Partner <240x120>")]
-    [InlineData("de_DE.UTF-8", "Play/Label: Play", "Flag_en", "Title <512x128>", null)]
-    public void Home_ShowsTranslatedLabelsAndSprites(string lang, string play, string flag, string title, string partner)
+    [InlineData("en_US.UTF-8", "Play/Label: Play", "Flag_en", "Title <512x128>", "Partner <240x100>", "Notif/35j Keep your mind sharp: play a round of WordGame!")]
+    [InlineData("fr_FR.UTF-8", "Play/Label: Jouer", "Flag_fr", "Title <480x128>", "Partner <240x120>", "Notif/35j Garde l'esprit vif : fais une partie de WordGame !")]
+    [InlineData("de_DE.UTF-8", "Play/Label: Play", "Flag_en", "Title <512x128>", null, "Notif/35j Keep your mind sharp: play a round of WordGame!")]
+    public void Home_ShowsTranslatedLabelsAndSprites(string lang, string play, string flag, string title, string partner, string alert)
     {
         using (var game = new Game(lang)) {
+            // The reminders are made in the language in force, English where the system's is not shipped.
+            Assert.Contains("[plugin] alert in 35 d 0 h: " + alert, game.Startup);
+            Assert.DoesNotContain("[engine]", game.Startup);
             string show = game.Do("show");
             Assert.Contains("screen: Home", show);
+            Assert.Contains("App Name: WordGame", show);
             Assert.Contains(play, show);
             Assert.Contains("Language/Icon [" + flag + "]", show);
             Assert.Contains(title, show);
@@ -40,7 +44,7 @@ public class StartTests
             Assert.Contains("[plugin] ad 1 hidden", game.Do("click No"));
             Assert.Contains("[plugin] more games page opened", game.Do("click More Games"));
             Assert.Contains("[plugin] facebook page opened", game.Do("click Facebook"));
-            Assert.Contains("[plugin] share dialog: I'm playing Word Finder", game.Do("click Share"));
+            Assert.Contains("[plugin] share dialog: I'm playing WordGame", game.Do("click Share"));
             Assert.Contains("[plugin] web page opened: Silver Pages", game.Do("click Partner"));
             Assert.Contains("unknown command: bogus", game.Do("bogus"));
             Assert.Contains("unknown object: Nothing", game.Do("click Nothing"));
