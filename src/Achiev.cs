@@ -75,27 +75,28 @@ public class Achiev: MonoBehaviour {
   /// goal.
   /// </summary>
   public class I : T {
-    int previous_write;
+    Persistant<int> previous_write;
     int goal;
 
     public I(string n, int a, int i, int g) : base (n, a, i) {
       goal = g;
+      // The count last sent is kept across sessions, so a new session sends only the growth.
+      previous_write = new Persistant_int(n + "_prev_write", 0);
     }
 
     void Submit(int real) {
       int completion = real;
       // Skips sending when the count is unchanged since the last send.
-      if (completion == previous_write) return;
+      if (completion == previous_write.v) return;
       Debug.LogWarning("Achievement " + name + " is " + status + " at completion = " + completion + ", " + id_android + " | " + id_ios);
-      // previous_write starts at 0 each session, so the first send is the whole count.
-      var inc = completion - previous_write;
+      var inc = completion - previous_write.v;
       Debug.Log("///go submit incremental : ["+id_android+"] completion : "+completion+"/"+goal);
       if (completion > 0)
         PluginScript.Instance.submitAchievementIncrement (id_android, inc);
       // Integer division: 150/200 gives 0, and only a count at or above the goal reaches 100.
       if ((completion)/goal*100 >= 100)
         PluginScript.Instance.submitAchievement (id_android);
-      previous_write = completion;
+      previous_write.v = completion;
     }
 
     public override void Update() {

@@ -204,6 +204,9 @@ public class BaseTextManager : MonoBehaviour
             }
         
         }
+        // The last pair may end the file with no line after it.
+        if (msgid != null && msgstr != null)
+            textTable.Add(msgid, msgstr);
 
         sr.Close();
 

@@ -13,7 +13,8 @@ public class Config : MonoBehaviour {
                         float width = Screen.width / Screen.dpi;
                         float height = Screen.height / Screen.dpi;
                         double screenInches = Mathf.Sqrt(width * width + height * height);
-                        cached_IsTablet = (screenInches >= 6);
+                        // An unknown density reads as 0 and gives an infinite size: not a tablet.
+                        cached_IsTablet = (screenInches >= 6) && !double.IsInfinity(screenInches);
                 }
                 catch (Exception)
                 {

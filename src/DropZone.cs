@@ -236,8 +236,9 @@ public class DropZone : MonoBehaviour {
 		if (!l.drag.isDragged) {D.Log("NOT DRAGGED"); return; } 
 		if (l.index < 0) {D.Log("NO INDEX"); return; } 
 		if (letters[l.index] != g) { D.Log("not the gameobjet you are looking for"); }
-		// Frees the slot and clears the index so the letter falls back under physics.
-		letters[l.index] = null;
+		// Frees the slot when it holds this letter, and clears the index so the letter falls back
+		// under physics.
+		else letters[l.index] = null;
 		l.index = -1;
 		g.GetComponent<Rigidbody>().isKinematic = false;
 	}

@@ -53,7 +53,7 @@ public class Loader : MonoBehaviour
         var words = new List<string[]>();
         var d = new Dict();
 
-        var fs = new FileStream("Assets/Resources/allcaps/" + name + ".txt", FileMode.OpenOrCreate);
+        var fs = new FileStream("Assets/Resources/allcaps/" + name + ".txt", FileMode.Create);
         var sw = new StreamWriter(fs);
 
         while (true) {
@@ -130,7 +130,7 @@ public class Loader : MonoBehaviour
 
     public static void Save(string filename, Dict obj)
     {
-        Stream s = new FileStream(filename, FileMode.OpenOrCreate);
+        Stream s = new FileStream(filename, FileMode.Create);
         obj.Export(s);
         s.Close();
     }

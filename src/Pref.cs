@@ -80,9 +80,8 @@ public class Pref
 
         public string SuccessPercent {
             get {
-                // Words divided by wins, rounded up. When total_win is 0 the float division gives
-                // infinity or NaN.
-                var p = 100f * total_words.v / total_win.v;
+                // Wins divided by words, rounded up. With no words played the division gives NaN.
+                var p = 100f * total_win.v / total_words.v;
                 var i = (int)Mathf.Ceil(p);
                 return i + "%";
             }

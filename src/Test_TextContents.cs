@@ -175,8 +175,8 @@ public class Test_TextContents : MonoBehaviour
         string MAGIC = "{{MAGIC}}";
         foreach (var field in fs)
         {
-            var text = BaseTextManager.GetText(field);
-            // A missing key gives null and this line throws, which stops the coroutine.
+            // A missing key counts as a text without the pattern.
+            var text = BaseTextManager.GetText(field) ?? "";
             string rep = text.Replace(pattern, MAGIC);
             if (!rep.Contains(MAGIC))
             {

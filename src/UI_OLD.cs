@@ -30,8 +30,8 @@ public class UI_OLD : MonoBehaviour {
     var z = cam.pixelRect;
     var x = (int)z.width;
     var y = (int)z.height;
-    // Recomputes only when the camera pixel size changes.
-    if (sw == x && sh == y) return;
+    // Recomputes only when the camera pixel size or the UIRoot's active height changes.
+    if (sw == x && sh == y && h == uiroot.activeHeight) return;
     sw = x; sh = y;
     float h0 = uiroot.activeHeight;
     // Keeps the NGUI height fixed and scales width; e.g. 1920x1080 with height 720 gives coef 1.5,

@@ -42,6 +42,23 @@ public class RoundTests
     }
 
     [Fact]
+    public void SecondStart_SendsTheCounterAchievementsOnlyWhatGrew()
+    {
+        using (var game = new Game()) {
+            game.Do("click Play");
+            game.Solve();
+            Assert.Contains("[plugin] achievement 6 +3", game.Last);
+            game.Do("quit");
+            using (var again = new Game(prefs: game.Prefs, cloud: game.Cloud)) {
+                again.Do("click Play");
+                again.Do("click Normal");
+                again.Solve();
+                Assert.Contains("[plugin] achievement 6 +3", again.Last);
+            }
+        }
+    }
+
+    [Fact]
     public void LaterPlay_OpensDifficulty_HardRoundCountsInHardStats()
     {
         using (var game = new Game()) {

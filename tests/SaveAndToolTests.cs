@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -64,21 +65,44 @@ public class SaveAndToolTests
             Assert.Contains("fr: 100%", output);
             Assert.Contains("Play/Label: Play", game.Do("show"));
         }
+        // A missing key is counted and the later languages still run; the last pair ends the file.
+        string dir = Resources(), en = Path.Combine(dir, "Assets/Resources/Languages/string-en.txt");
+        var blocks = File.ReadAllText(en).Split("\n\n").Where(b => !b.Contains("\"01_word\"")).OrderBy(b => b.Contains("msgid \"yes\""));
+        File.WriteAllText(en, string.Join("\n\n", blocks).TrimEnd());
+        try {
+            using (var game = new Game(dir: dir)) {
+                string output = game.Do("textcheck");
+                Assert.Contains("en: 93.75%", output);
+                Assert.Contains("fr: 100%", output);
+            }
+        } finally {
+            Directory.Delete(dir, true);
+        }
     }
 
-    [Fact]
-    public void MakeDict_RebuildsTheDictionaryTheNextRoundReads()
+    static string Resources()
     {
         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         string resources = Path.Combine(dir, "Assets", "Resources");
         foreach (string sub in new[] { "Languages", "dict", "allcaps" }) Directory.CreateDirectory(Path.Combine(resources, sub));
         foreach (string f in Directory.GetFiles(Path.Combine(Game.Root, "Assets", "Resources", "Languages")))
             File.Copy(f, Path.Combine(resources, "Languages", Path.GetFileName(f)));
+        return dir;
+    }
+
+    [Fact]
+    public void MakeDict_RebuildsTheDictionaryTheNextRoundReads()
+    {
+        string dir = Resources(), resources = Path.Combine(dir, "Assets", "Resources");
         File.WriteAllText(Path.Combine(resources, "dict", "en.txt"), "j|a|z|z\nA|B\n");
+        // Longer files from an earlier build are replaced whole.
+        File.WriteAllText(Path.Combine(resources, "allcaps", "en.txt"), "S|T|A|L|E\n");
+        File.WriteAllBytes(Path.Combine(resources, "en.bytes"), new byte[4096]);
         try {
             using (var game = new Game(dir: dir)) {
                 Assert.Contains("dictionary en: 1 words", game.Do("makedict en"));
                 Assert.Equal("J|A|Z|Z\n", File.ReadAllText(Path.Combine(resources, "allcaps", "en.txt")));
+                Assert.InRange(new FileInfo(Path.Combine(resources, "en.bytes")).Length, 1, 100);
                 game.Do("click Play");
                 Assert.Equal(new[] { "A", "J", "Z", "Z" }, System.Linq.Enumerable.OrderBy(game.Tiles(), t => t));
             }
