@@ -26,9 +26,7 @@ public class Achiev: MonoBehaviour {
         return new Func<bool>(() => completion != null && completion() == 100);
       }
       set {
-        // Copies the value into a local so the new completion calls the supplied predicate.
-        var foo = value;
-        completion = () => foo() ? 100 : 0;
+        completion = () => value() ? 100 : 0;
       }
     }
     public Func<bool> onUpdateCond {
@@ -84,8 +82,7 @@ public class Achiev: MonoBehaviour {
       previous_write = new Persistant_int(n + "_prev_write", 0);
     }
 
-    void Submit(int real) {
-      int completion = real;
+    void Submit(int completion) {
       // Skips sending when the count is unchanged since the last send.
       if (completion == previous_write.v) return;
       Debug.LogWarning("Achievement " + name + " is " + status + " at completion = " + completion + ", " + id_android + " | " + id_ios);
@@ -224,11 +221,8 @@ public class Achiev: MonoBehaviour {
 
   public void Win() {
     Debug.Log ("///je suis dans win !!! nombre de loose : " + Stats.I.all_loose.v + " !");
-    int num = 0;
     foreach (var x in achievements)
       if (x != null)
         x.Win();
-      else
-        num++;
   }
 }

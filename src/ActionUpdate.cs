@@ -6,7 +6,6 @@ public class ActionUpdate : MonoBehaviour {
   /// Called every frame; defaults to doing nothing so an unset action is harmless.
   /// </summary>
   public Action run = () => {};
-  static Action ez;
   void Update() {
     run();
   }

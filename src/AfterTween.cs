@@ -7,7 +7,6 @@ using System;
 public class AfterTween : MonoBehaviour {
   public Action run = () => {};
   float start;
-  static Action fb;
 	// Use this for initialization
 	void Start () {
     start = Time.time;

@@ -231,8 +231,7 @@ public class BaseTextManager : MonoBehaviour
             // An empty translation returns null, the same as a missing key.
             if (o.Length > 0)
             {
-                string ret = o.Replace("\\n", "\n");
-                return ret;
+                return o.Replace("\\n", "\n");
             }
         }
 

@@ -28,7 +28,7 @@ public class DropZone : MonoBehaviour {
 		UIGrid grid = SuckLess.Get<UIGrid>(gameObject);
 		grid.cellWidth = grid.cellHeight = scaleTargets + 10;
 		for(int i = 0; i < sizeOfWords; i++) {
-			GameObject t = Object.Instantiate(prefab_target) as GameObject;
+			GameObject t = Object.Instantiate(prefab_target);
 			t.WithParent(gameObject);
 			t.name = "Target " + i;
 			t.transform.localScale = new Vector3(scaleTargets, 128 * scaleTargets/114f, 100);
@@ -284,8 +284,8 @@ public class DropZone : MonoBehaviour {
 			if (minDist < 0 || d < minDist) { minDist = d; res = i; }
 		}
 
-		Drag draG = g.GetComponent<Drag>();
-		if(draG.isDragged) minDist = 0;
+		Drag drag = g.GetComponent<Drag>();
+		if(drag.isDragged) minDist = 0;
 
 		return res * 1000 + (int)minDist;
 	}

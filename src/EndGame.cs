@@ -69,13 +69,13 @@ public class EndGame : MonoBehaviour {
 
 		Automata a = Automata.Get();
 		HUD hud = SuckLess.Get<HUD>(a.hud);
-		bool is_timeover2 = hud.clock.timeover;
+		bool timeover = hud.clock.timeover;
 		// display stars in function of which drag/drop has been done
-		foreach (EndGameStar star in stars) NGUITools.SetActive(star.gameObject, !is_timeover2);
+		foreach (EndGameStar star in stars) NGUITools.SetActive(star.gameObject, !timeover);
 
 		int completed_stars = 0;
 		for(int i = 0; i < 3; i++) {
-			if (is_timeover2) continue;
+			if (timeover) continue;
 			// A star is won when the matching clock star state is false. On time over no stars are
 			// shown and none are counted.
 			bool win_star = !hud.clock.stars.state[i];
@@ -86,18 +86,17 @@ public class EndGame : MonoBehaviour {
 			else
 				stars[i].Invisible();
 		}
-		is_timeover = is_timeover2;
+		is_timeover = timeover;
 		end_game.SetActive(is_timeover);
 		if(is_timeover) {
 			D.track("EndGame/TimeOver");
 			// Time over always pays no coins and records a failure instead of a win.
 			completed_stars = 0;
 			title.text = Translate.Of("time_over", true);
-            int width = Stats.I.current_completed_words;
             total_time.text = Stats.I.current_completed_time.ShowTime();
 			record_time.text = Stats.I.accumulated_time.v.ShowTime();
 			record_words.text = ""+Stats.I.accumulated_words.v;
-			total_words.text = ""+width;
+			total_words.text = ""+Stats.I.current_completed_words;
 		}
 		else if(completed_stars == 3) {
 			D.track("EndGame/Win/3");
@@ -137,9 +136,8 @@ public class EndGame : MonoBehaviour {
 		words_record.text = ""+s.accumulated_words.v;
 		stars_record.text = ""+s.accumulated_stars.v;
 
-		int inc = completed_stars;
 		// Coins are stars times (difficulty + 1). For example, 3 stars at difficulty 1 gives 6.
-		hud.money.Add( ((int)Loader.difficulty + 1)*inc );
+		hud.money.Add( (Loader.difficulty + 1)*completed_stars );
 		money.text = "" + hud.money.quantity.v;
 
 		MyTime.timer.Pause();

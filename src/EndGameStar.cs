@@ -16,12 +16,12 @@ public class EndGameStar : MonoBehaviour {
 		star.alpha = 0; 
 	}
 	
-	public void MakeAppear(int dt) {
+	public void MakeAppear(int index) {
 		star.alpha = 0;
 		// Stars appear in turn: 2.5s, about 3.17s and about 3.83s for indexes 0, 1 and 2.
-		float delay = 2.5f + dt * 2f / 3f;
+		float delay = 2.5f + index * 2f / 3f;
 		this.DoAfter(delay, () => {
-			Sounds.I.Stars[dt].P();
+			Sounds.I.Stars[index].P();
 			SuckLess.Add<AlphaAppear>(star.gameObject);
 		});
 	}

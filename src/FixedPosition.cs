@@ -5,13 +5,13 @@ using UnityEngine;
 /// the origin.
 /// </summary>
 public class FixedPosition : MonoBehaviour {
-	Vector3 me;
+	Vector3 position;
 	public void Init() {
-		me = gameObject.transform.position;
+		position = gameObject.transform.position;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		gameObject.transform.position = me;
+		gameObject.transform.position = position;
 	}
 }

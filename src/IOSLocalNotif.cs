@@ -14,7 +14,7 @@ public class IOSLocalNotif : MonoBehaviour
 
 	public void createNotifs(){
 		string nm = BaseTextManager.GetText("app_name");
-		string[] TImessage =
+		string[] messages =
 		{
 			BaseTextManager.GetText("res_notif_1").Replace("%1s", nm),
 			BaseTextManager.GetText("res_notif_2").Replace("%1s", nm),
@@ -28,10 +28,10 @@ public class IOSLocalNotif : MonoBehaviour
 		
 		for (int i = 0; i < days_array.Length; i++)
 		{
-			int val = days_array[i];
-			string msg = TImessage[i % TImessage.Length];
+			int day = days_array[i];
+			string msg = messages[i % messages.Length];
 			// Each day step is 86,400,000 ms, so day 7 fires 168 hours from now.
-			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + val * 86400000L, nm, msg, "Notif/" + val + "j");
+			AndroidPlugin.Alerts.add(AndroidPlugin.Alerts.currentTimeMillis() + day * 86400000L, nm, msg, "Notif/" + day + "j");
 		}
 	}
 }

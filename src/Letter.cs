@@ -46,19 +46,17 @@ public class Letter : MonoBehaviour
     public static Letter Create(GameObject container, GameObject grid, GameObject dropzone, string c)
     {
         // The prefab is loaded once and cached for every later tile.
-        if (prefab == null) {
-            var name = "Letter";
-            prefab = (GameObject)Resources.Load(name, typeof(GameObject));
-        }
+        if (prefab == null)
+            prefab = (GameObject)Resources.Load("Letter", typeof(GameObject));
 
-        var letter = (GameObject)GameObject.Instantiate(prefab);
+        var letter = GameObject.Instantiate(prefab);
         letter.WithParent(container);
         letter.transform.parent = container.transform;
         // Random spawn area: x in 100..500, y in -150..-250 in container space.
         letter.transform.localPosition = shuffledPoint();
         // Scales the prefab so its rendered size equals big_size, e.g. an 80-wide tile with
         // big_size 80 gets scale 1.
-        letter.transform.WithScale((Vector2)(big_size * letter.Size().Inv()));
+        letter.transform.WithScale(big_size * letter.Size().Inv());
 
         letter.name = "Letter " + c;
 

@@ -28,8 +28,7 @@ public class Loader : MonoBehaviour
 
     static void MakeAll()
     {
-        var t0 = Time.time;
-        var o = CreateBinary("ru");
+        CreateBinary("ru");
     }
 
     public static Dict ReadFile(string name)
@@ -47,7 +46,7 @@ public class Loader : MonoBehaviour
     /// </summary>
     public static string[][] CreateBinary(string name)
     {
-        var txtasset = (TextAsset)Resources.Load("dict/" + (name), typeof(TextAsset));
+        var txtasset = (TextAsset)Resources.Load("dict/" + name, typeof(TextAsset));
 
         StringReader reader = new StringReader(txtasset.text);
         var words = new List<string[]>();
@@ -93,7 +92,7 @@ public class Loader : MonoBehaviour
         if (w == null) return false;
         if (latest_words.Any(x => x != null && x.SequenceEqual(w))) return false;
         latest_words[index_latest_words] = w;
-        index_latest_words = ((index_latest_words + 1) % latest_words.Length);
+        index_latest_words = (index_latest_words + 1) % latest_words.Length;
         return true;
     }
 

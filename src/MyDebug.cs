@@ -4,8 +4,8 @@ public class MyDebug : MonoBehaviour
 {
     void Update()
     {
-        var time = gameObject.transform.Find("Label").gameObject;
-        var label = time.GetComponent<UILabel>();
+        var labelObject = gameObject.transform.Find("Label").gameObject;
+        var label = labelObject.GetComponent<UILabel>();
         label.text = "" + Time.deltaTime;
     }
 }

@@ -67,26 +67,26 @@ public class OldButton : MonoBehaviour
 
     void Update()
     {
-        var ray = Vector3.zero;
-        Vector3 parent;
-        Vector3 margin;
+        var labelSize = Vector3.zero;
+        Vector3 area;
+        Vector3 offset;
 
         var thisSize = Vector3.zero;
 
         if (lbl != null) {
             FindTextSize();
             // Rendered label size = relative size times local scale.
-            ray = Vector2.Scale(lbl.relativeSize, lbl.transform.localScale);
+            labelSize = Vector2.Scale(lbl.relativeSize, lbl.transform.localScale);
         }
 
         thisSize = gameObject.ColliderSize();
 
         previous_size = thisSize;
         if (lbl != null) {
-            parent = new Vector2(thisSize.x, thisSize.y);
+            area = new Vector2(thisSize.x, thisSize.y);
             // Centres the label in the collider; z -200 draws it in front.
-            margin = 0.5f * (parent - ray);
-            lbl.transform.localPosition = align + new Vector3(margin.x, -margin.y, -200);
+            offset = 0.5f * (area - labelSize);
+            lbl.transform.localPosition = align + new Vector3(offset.x, -offset.y, -200);
         }
         collider.center = 0.5f * collider.size.InvY();
 
@@ -131,10 +131,7 @@ public class OldButton : MonoBehaviour
             size.y = iTargetW;
         }
         var sc = transform.localScale.Inv();
-        float z = size.x;
-        float d = size.y;
-        var result = Vector3.Scale(sc, new Vector3(z, d, label.transform.localScale.z));
-        label.transform.localScale = result;
+        label.transform.localScale = Vector3.Scale(sc, new Vector3(size.x, size.y, label.transform.localScale.z));
     }
 
     void OnPress(bool press)

@@ -32,8 +32,7 @@ public class Opaque : MonoBehaviour
         var tw = gameObject.Add<SimpleTween>();
         tw.length = 0.6f;
         tw.run = (dt) => {
-            var d1 = dt * 0.5f;
-            p.alpha = d1;
+            p.alpha = dt * 0.5f;
         };
     }
 }

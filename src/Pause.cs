@@ -28,14 +28,13 @@ public class Pause : MonoBehaviour
             sound.Get<UISprite>("Background").spriteName = b ? "Btn_SoundOnBlue_Off" : "Btn_SoundOffBlue_Off";
         });
 
-        var bt1 = this.gameObject.Get("Shop");
-        bt1.OnClick().run = () => {
+        var shop = this.gameObject.Get("Shop");
+        shop.OnClick().run = () => {
             D.track("Pause/Shop");
             // The pause menu is left before the shop popup opens, which hides the ad shown by
             // OnEnter.
             gameObject.SendMessage("OnLeave");
-            var auto = Automata.Get();
-            auto.ShowPopup("Shop");
+            Automata.Get().ShowPopup("Shop");
         };
         exit = this.gameObject.Get("Exit");
         back = this.gameObject.Get("Continue");
@@ -51,11 +50,11 @@ public class Pause : MonoBehaviour
             PluginScript.Instance.showOtherGames();
         };
 
-        var siz = bg.Size();
+        var size = bg.Size();
         var anim = this.gameObject.Add<StdAnim>();
         anim.target = bg;
         // The panel slides in from one panel-width off to the left.
-        anim.from = bg.transform.localPosition.WithX(-siz.x);
+        anim.from = bg.transform.localPosition.WithX(-size.x);
         anim.Prepare();
     }
 

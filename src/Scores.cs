@@ -18,7 +18,6 @@ public class Scores : MonoBehaviour
         invisible = new Color(0, 0, 0, 0);
 
         gpgs_sign.OnClick().run = () => {
-            PluginScript instance = PluginScript.Instance;
             // Uses the same connected test as SwitchGPGSstate, so the button action matches its
             // label.
             if (D.HasGameCenter())

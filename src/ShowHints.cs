@@ -35,7 +35,6 @@ public class ShowHints : MonoBehaviour
         Letter l = gameObject.Get<Letter>();
         // A negative index means the letter is not placed, so it shows the normal sprite.
         string s = l.index < 0 ? Letter.sprite_normal : ( zone.GoodIndex(l.index) ? Letter.sprite_ok : Letter.sprite_error );
-        Letter l2 = gameObject.Get<Letter>();
-        l2.SetImage(s);
+        l.SetImage(s);
     }
 }

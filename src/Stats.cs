@@ -49,7 +49,7 @@ public class Stats
         {
             // A player with no games gets a rate of 0 rather than a division by zero.
             if (number_of_games.v == 0) return 0f;
-            else return (float)wins.v / (float)number_of_games.v;
+            else return (float)wins.v / number_of_games.v;
         }
     }
 

@@ -43,7 +43,6 @@ public class StdAnim : MonoBehaviour
         SimpleTween st = target.Add<SimpleTween>();
         st.length = .4f;
         st.run = dt => {
-            Vector3 tt = target.transform.localPosition;
             target.transform.localPosition = Tween<Vector3>.LinearV3(Interpolate(dt), from, to);
         };
         st.Init();
@@ -57,7 +56,6 @@ public class StdAnim : MonoBehaviour
         SimpleTween st = target.Add<SimpleTween>();
         st.length = .4f;
         st.run = dt => {
-            Vector3 tt = target.transform.localPosition;
             // Plays the enter curve backwards, from the rest point back to from.
             target.transform.localPosition = Tween<Vector3>.LinearV3(Interpolate(1 - dt), from, to);
         };

@@ -100,7 +100,7 @@ public static class SuckLess
         if (w != null)
         {
             UILabel l = w as UILabel;
-            Extend(r, pos, l != null ? Vector3.Scale(scale, (Vector3)l.relativeSize) : scale);
+            Extend(r, pos, l != null ? Vector3.Scale(scale, l.relativeSize) : scale);
         }
         BoxCollider b = g.GetComponent<BoxCollider>();
         if (b != null) Extend(r, pos + Vector3.Scale(scale, b.center), Vector3.Scale(scale, b.size));
@@ -130,7 +130,7 @@ public static class SuckLess
 
     public static Vector2 LabelSize(UILabel label)
     {
-        return Vector2.Scale(label.relativeSize, (Vector2)label.transform.localScale);
+        return Vector2.Scale(label.relativeSize, label.transform.localScale);
     }
 
     public static Transform WithScale(this Transform t, Vector2 s)

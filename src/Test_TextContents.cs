@@ -191,7 +191,6 @@ public class Test_TextContents : MonoBehaviour
     {
         var bytes = System.Text.Encoding.UTF8.GetBytes(v);
         // Byte dump helps spot look-alike characters in placeholders.
-        var showed = string.Join(",", SuckLess.Map(bytes, (byte a) => { return "" + a; }));
-        return showed;
+        return string.Join(",", SuckLess.Map(bytes, (byte a) => { return "" + a; }));
     }
 }

@@ -10,7 +10,7 @@ public class TestAttribute : System.Attribute {
   public string parent;
   public string name;
   public TestAttribute() : this(string.Empty) {}
-  public TestAttribute(string n) : this((string)null, n) {}
+  public TestAttribute(string n) : this(null, n) {}
   public TestAttribute(string p, string n) { 
     parent = p;
     name = n;
@@ -201,12 +201,11 @@ public class Testing : MonoBehaviour {
     }
     if (!ok) return;
     Debug.Log("To TEST = "+type.Name);
-    var t0 = new TestStatus() {
+    var t = new TestStatus() {
       name = type.Name,
       ok = false,
       children = new List<TestStatus>()
     };
-    var t = t0;
     all.children.Add(t);
     foreach (var x in type.GetMethods()) {
       TestAttribute attr = null;
@@ -220,7 +219,6 @@ public class Testing : MonoBehaviour {
           type = type,
           method = x
       };
-      var q0 = q;
       var q1 = t;
       // The parent must already be in the tree; if it is not found the test goes under the class
       // node.
@@ -229,7 +227,7 @@ public class Testing : MonoBehaviour {
       }
       if (q1 == null)
         q1 = t;
-      q1.children.Add(q0);
+      q1.children.Add(q);
     }
   }
     

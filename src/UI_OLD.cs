@@ -37,10 +37,9 @@ public class UI_OLD : MonoBehaviour {
     // Keeps the NGUI height fixed and scales width; e.g. 1920x1080 with height 720 gives coef 1.5,
     // width 1280.
     var coef = sh / h0;
-    var w0 = (int)Mathf.Ceil(sw / coef);
-    w = w0; h = (int)h0;
+    w = (int)Mathf.Ceil(sw / coef); h = (int)h0;
     // UI units per screen pixel, e.g. 720 / 1080.
-    r = (float) h / (float) sh;
+    r = (float) h / sh;
     size = new Vector2(w, h);
     screen_size = new Vector2(sw, sh);
   }
