@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// A round (issue 4), the clock and pause (issue 5), the bonuses (issue 6) and the shop (issue 7).
+/// A round, the clock and pause, the bonuses and the shop.
 /// </summary>
 public class RoundTests
 {

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Saving and the cloud (issue 10) and the game's own tools (issue 11).
+/// Saving and the cloud and the game's own tools.
 /// </summary>
 public class SaveAndToolTests
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The start (issue 3), Home's buttons and popups (issue 8) and languages (issue 9).
+/// The start, Home's buttons and popups and languages.
 /// </summary>
 public class StartTests
 {
