@@ -21,7 +21,7 @@ public class Shop : MonoBehaviour
             if (hud.money.quantity.v < price)
             {
                 D.track("Shop/BuySolve/Coins/500");
-                MyInApp.I.BuyCoins(500);
+                MyInApp.I.BuyCoins(MyInApp.I.coins_inapp1);
                 return;
             }
             // Coins are taken before the item is granted, inside the same click.
@@ -35,7 +35,7 @@ public class Shop : MonoBehaviour
             if (hud.money.quantity.v < price)
             {
                 D.track("Shop/BuyHint/Coins/500");
-                MyInApp.I.BuyCoins(500);
+                MyInApp.I.BuyCoins(MyInApp.I.coins_inapp1);
                 return;
             }
             hud.money.Add(-price);
@@ -48,7 +48,7 @@ public class Shop : MonoBehaviour
             if (hud.money.quantity.v < price)
             {
                 D.track("Shop/BuyTime/Coins/500");
-                MyInApp.I.BuyCoins(500);
+                MyInApp.I.BuyCoins(MyInApp.I.coins_inapp1);
                 return;
             }
             hud.money.Add(-price);
@@ -62,7 +62,7 @@ public class Shop : MonoBehaviour
             if (hud.money.quantity.v < price)
             {
                 D.track("Shop/BuyTrio/Coins/500");
-                MyInApp.I.BuyCoins(500);
+                MyInApp.I.BuyCoins(MyInApp.I.coins_inapp1);
                 return;
             }
             hud.money.Add(-price);
